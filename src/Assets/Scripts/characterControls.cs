@@ -358,6 +358,7 @@ public class characterControls : MonoBehaviour
             publicScoreScaler.go();
             publicThirstScaler.scaleAnim.SetTrigger("go");
             publicMusicManager.playCoinSound();
+            Instantiate(gemExplosion, other.transform.position, other.transform.rotation);
             Destroy(other.gameObject);
             GM.gems=PlayerPrefs.GetInt("GemKey");
             // Add gems according to double power is activated or not

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class thirstScaler : MonoBehaviour
+{
+    public Animator scaleAnim;
+
+    void Start()
+    {
+        scaleAnim=GetComponent<Animator>();
+    }
+}
