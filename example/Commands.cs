@@ -96,6 +96,9 @@ public static class Commands
                 Console.Error.WriteLine(e.InnerException);
             }
             Host.Frame();
+            // a button that loaded a scene: the new scene's first frame, as the player shows it
+            if (!UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Contains(behaviour))
+                Host.Frame();
             return;
         }
         Console.WriteLine("no button in this scene calls " + method);
@@ -127,7 +130,10 @@ public static class Commands
                 + "  lane " + runner.laneNum + "  speed " + GM.gameSpeed.ToString("F2") + "  position " + runner.transform.position);
         if (UnityEngine.Object.FindObjectOfType<GM>() != null)
             lines.Add("GM: " + string.Join(" ", typeof(GM).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(null)).Select(f => f.Name)));
+                .Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(null)).Select(f => f.Name))
+                + "  bend " + VacuumShaders.CurvedWorld.CurvedWorld_Controller.get._V_CW_Bend_X + ", " + VacuumShaders.CurvedWorld.CurvedWorld_Controller.get._V_CW_Bend_Y
+                + "  tutorial arrows " + string.Join(" ", new[] { "up", "down", "left", "right" }.Where(UnityEngine.Object.FindObjectOfType<arrowScript>().GetComponent<Animator>().GetBool))
+                + "  passedTutorial " + PlayerPrefs.GetInt("passedTutorial"));
         var extras = UnityEngine.Object.FindObjectOfType<extrasMoveCam>();
         if (extras != null)
             lines.Add("camera: position " + extras.transform.position + "  gliding to " + extras.currentMount.gameObject.name);
