@@ -60,7 +60,12 @@ namespace UnityEngine
         // takes a hierarchy out of the scene: never updated, found or collided; Instantiate puts copies in
         public static void Prefab(GameObject prefab)
         {
-            foreach (GameObject g in prefab.Tree(false))
+            TakeOut(prefab);
+        }
+
+        static void TakeOut(GameObject root)
+        {
+            foreach (GameObject g in root.Tree(false))
             {
                 g.inScene = false;
                 objects.Remove(g);
@@ -94,11 +99,7 @@ namespace UnityEngine
             {
                 destroys.Remove(destroy);
                 destroy.target.transform.Attach(null);
-                foreach (GameObject g in destroy.target.Tree(false))
-                {
-                    g.inScene = false;
-                    objects.Remove(g);
-                }
+                TakeOut(destroy.target);
             }
             if (requestedScene != null)
             {
