@@ -137,13 +137,18 @@ namespace UnityEngine
             return Live<MonoBehaviour>().Where(b => b.enabled).ToList();
         }
 
-        static void Begin(MonoBehaviour behaviour)
+        static void Awaken(MonoBehaviour behaviour)
         {
             if (!behaviour.awoken)
             {
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
             }
+        }
+
+        static void Begin(MonoBehaviour behaviour)
+        {
+            Awaken(behaviour);
             if (!behaviour.started)
             {
                 behaviour.started = true;
@@ -167,11 +172,7 @@ namespace UnityEngine
             if (!Alive(root))
                 return;
             foreach (MonoBehaviour behaviour in root.Tree(true).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-                if (!behaviour.awoken)
-                {
-                    behaviour.awoken = true;
-                    Call(behaviour, "Awake");
-                }
+                Awaken(behaviour);
         }
 
         internal static void Message(GameObject target, string message, object arg)
