@@ -19,7 +19,6 @@ public abstract class Game
     {
         PlayerPrefs.DeleteAll();
         canvasManager.shopTime = false;
-        characterControls.thirstLocked = false;
         VSSHARE.screenshotTaken = VSSHARE.shareButtonShown = false;
         Launch();
     }

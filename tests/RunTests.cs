@@ -235,6 +235,22 @@ public class RunTests : Game
     }
 
     [Fact]
+    public void ThirstEndsTheRunAgainAfterAThirstDeathAndRestart()
+    {
+        Do("click Button_Click_Start", "wait 1");
+        GM.thirst = 0.05f;
+        Do("wait 2.2");
+        Assert.True(GM.gameOver);
+        Do("click Button_Click_Restart", "wait 1");
+        Assert.True(GM.gameActive && !GM.tempgameOver);
+        GM.thirst = 0.05f;
+        Do("wait 0.6");
+        Assert.True(GM.tempgameOver);
+        Do("wait 1.6");
+        Assert.True(GM.gameOver);
+    }
+
+    [Fact]
     public void ReviveForTwoHundredGemsGoesOnImmuneAndBlinking()
     {
         PlayerPrefs.SetInt("GemKey", 250);

@@ -61,6 +61,7 @@ public class characterControls : MonoBehaviour
         GM.doublePowerActivated=false;
         GM.magnetPowerActivated=false;
         GM.thirst=1;
+        thirstLocked=false;
         GM.paused=false;
         GM.collided=false;
         skinMeshes = GetComponentsInChildren<SkinnedMeshRenderer>();
