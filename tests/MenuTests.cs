@@ -19,6 +19,7 @@ public class MenuTests : Game
         Assert.Equal("character1(Clone)", Runner.gameObject.name);
         Assert.Equal(new Vector3(0, 0.5f, -0.2f).ToString(), Runner.transform.position.ToString());
         Assert.Equal("BEST  0.0 km", Part<Text>("mainmenuhighscoreText").text);
+        Assert.Equal("0", Find<canvasManager>().gemsText.text);
         var menuMusic = Part<AudioSource>("menuMusic");
         Assert.True(menuMusic.isPlaying && !menuMusic.mute);
         PlayerPrefs.SetInt("CharacterKey", 3);
@@ -80,6 +81,15 @@ public class MenuTests : Game
         GM.gems = 10500;
         Do("click Button_Click_BuyCoins3");
         Assert.Equal(500, Gems);
+        Assert.Equal(20, PlayerPrefs.GetInt("CoinKey"));
+        // after a reset only the saved gems count; a pack is bought at its exact price and keeps the coins saved before
+        Do("click Button_Click_BuyGems3", "click Button_Click_ResetPrefs", "click Button_Click_BuyCoins1");
+        Assert.Equal(0, Gems);
+        PlayerPrefs.SetInt("GemKey", 3000);
+        PlayerPrefs.SetInt("CoinKey", 20);
+        GM.coins = 0;
+        Do("click Button_Click_BuyCoins2");
+        Assert.Equal(0, Gems);
         Assert.Equal(20, PlayerPrefs.GetInt("CoinKey"));
     }
 
@@ -183,6 +193,8 @@ public class MenuTests : Game
         Do("key R");
         Assert.Equal(0, Gems);
         Assert.Equal(1, PlayerPrefs.GetInt("CharacterKey", 1));
+        Do("key G");
+        Assert.Equal(10, Gems);
     }
 
     [Fact]

@@ -227,6 +227,10 @@ public class RunTests : Game
         Assert.Equal(1, Alpha("thirstCanvas"));
         Assert.True(cornerScaler.cornerAnim.GetBool("go"));
         Assert.Equal(GM.thirst, Part<Image>("thirstTimer").fillAmount, 2);
+        GM.thirst = 0.5f;
+        Do("frames 1");
+        Assert.Equal(0, Alpha("thirstCanvas"));
+        GM.thirst = 0.05f;
         Do("wait 0.6");
         Assert.True(GM.tempgameOver);
         Do("wait 1.6");
@@ -267,6 +271,10 @@ public class RunTests : Game
         Assert.False(GM.gameOver);
         Do("wait 1.1");
         Assert.False(GM.immunity);
+        GM.thirst = 0.05f;
+        Do("wait 0.6");
+        Assert.True(GM.gameOver);
+        Assert.True(AppAdvisory.SharingSystem.VSSHARE.screenshotTaken);
     }
 
     [Fact]

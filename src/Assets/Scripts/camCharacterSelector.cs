@@ -361,7 +361,7 @@ public class camCharacterSelector : MonoBehaviour
         }
         if(Input.GetKey(moreCoins))
         {
-            GM.gems = GM.gems + 10;
+            GM.gems = PlayerPrefs.GetInt("GemKey") + 10;
             PlayerPrefs.SetInt("GemKey", GM.gems);
         }
     }

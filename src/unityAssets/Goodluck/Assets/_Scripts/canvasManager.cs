@@ -352,7 +352,7 @@ public class canvasManager : MonoBehaviour {
         }
 
 
-        if (!GM.gameActive) {
+        if (!GM.gameActive || GM.thirst >= 0.4) {
             thirstCanvas.alpha = 0;
             thirstCanvas.interactable = false;
             thirstCanvas.blocksRaycasts = false;
@@ -360,7 +360,7 @@ public class canvasManager : MonoBehaviour {
 
         // CONSTONAT SCORES
         // mainmenu
-        gemsText.text = PlayerPrefs.GetInt("GemKey").ToString("###,###,###");
+        gemsText.text = PlayerPrefs.GetInt("GemKey").ToString("###,###,##0");
 
         //FOR SAFETY REASONS
         if (!GM.gameOver || !GM.tempgameOver) {
@@ -590,6 +590,10 @@ public class canvasManager : MonoBehaviour {
         if (GM.gameOver && !screenshotButton) {
             Debug.Log("SHOWING SCREENSHOT BUTTON");
 
+            if (!screenshotTaken) {
+                VSSHARE.DOTakeScreenShot();
+                screenshotTaken = true;
+            }
             VSSHARE.DOOpenScreenshotButton();
             Button_Click_Share();
             Invoke("Button_Click_Share", 1.0f);
@@ -846,7 +850,7 @@ public class canvasManager : MonoBehaviour {
 
     // CLICK FUNCTION - BUY COIN PACK 1
     public void Button_Click_BuyCoins1() {
-        if (GM.gems > 1000) {
+        if (PlayerPrefs.GetInt("GemKey") >= 1000) {
             GM.gems = PlayerPrefs.GetInt("GemKey");
             GM.gems -= 1000;
             PlayerPrefs.SetInt("GemKey", GM.gems);
@@ -857,7 +861,8 @@ public class canvasManager : MonoBehaviour {
 
     // CLICK FUNCTION - BUY COIN PACK 2
     public void Button_Click_BuyCoins2() {
-        if (GM.gems > 3000) {
+        if (PlayerPrefs.GetInt("GemKey") >= 3000) {
+            GM.coins = PlayerPrefs.GetInt("CoinKey");
             GM.gems = PlayerPrefs.GetInt("GemKey");
             GM.gems -= 3000;
             PlayerPrefs.SetInt("GemKey", GM.gems);
@@ -868,7 +873,7 @@ public class canvasManager : MonoBehaviour {
 
     // CLICK FUNCTION - BUY COIN PACK 3
     public void Button_Click_BuyCoins3() {
-        if (GM.gems > 10000) {
+        if (PlayerPrefs.GetInt("GemKey") >= 10000) {
             GM.coins = PlayerPrefs.GetInt("CoinKey");
             GM.gems = PlayerPrefs.GetInt("GemKey");
 
