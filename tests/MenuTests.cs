@@ -78,7 +78,6 @@ public class MenuTests : Game
         Do("click Button_Click_BuyCoins3");
         Assert.Equal(1600, Gems);
         PlayerPrefs.SetInt("GemKey", 10500);
-        GM.gems = 10500;
         Do("click Button_Click_BuyCoins3");
         Assert.Equal(500, Gems);
         Assert.Equal(20, PlayerPrefs.GetInt("CoinKey"));
