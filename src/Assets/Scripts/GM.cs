@@ -218,20 +218,17 @@ public class GM : MonoBehaviour
 
                 xAxisBendSize = -4;
                 yAxisBendSize = 3;
-                Vector3 temp = new Vector3(xAxisBendSize, yAxisBendSize, 0);
             }
             if (bendPos == 1)
             {
                 xAxisBendSize = Mathf.Lerp(xAxisBendSize, -4, Time.deltaTime * slowDown);
                 yAxisBendSize = Mathf.Lerp(yAxisBendSize, -3, Time.deltaTime * slowDown);
-                Vector3 temp = new Vector3(xAxisBendSize, yAxisBendSize, 0);
             }
 
             if (bendPos == 2)
             {
                 xAxisBendSize = Mathf.Lerp(xAxisBendSize, -4, Time.deltaTime * slowDown) ;
                 yAxisBendSize = Mathf.Lerp(yAxisBendSize, 3, Time.deltaTime * slowDown); 
-                Vector3 temp = new Vector3(xAxisBendSize, yAxisBendSize, 0);
             }
            
 
@@ -290,9 +287,9 @@ public class GM : MonoBehaviour
         }
 
         if(prefabIndex == -1){
-            go = Instantiate(tilePrefabs[RandomPrefabIndex()]) as GameObject;
+            go = Instantiate(tilePrefabs[RandomPrefabIndex()]);
         }else{
-            go = Instantiate(tilePrefabs[tileNumber]) as GameObject;
+            go = Instantiate(tilePrefabs[tileNumber]);
         }
         
         go.transform.SetParent(transform);
