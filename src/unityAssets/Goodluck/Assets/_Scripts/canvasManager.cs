@@ -180,35 +180,35 @@ public class canvasManager : MonoBehaviour {
 
         // SPAWN CURRENT CHARACTER
         if (GM.characterSelected == 1 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character1, new Vector3(GM.xchar, GM.ychar, GM.zchar), character1.rotation);
+            Instantiate(character1, new Vector3(GM.xchar, GM.ychar, GM.zchar), character1.rotation);
         }
 
         if (GM.characterSelected == 2 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character2, new Vector3(GM.xchar, GM.ychar, GM.zchar), character2.rotation);
+            Instantiate(character2, new Vector3(GM.xchar, GM.ychar, GM.zchar), character2.rotation);
         }
 
         if (GM.characterSelected == 3 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character3, new Vector3(GM.xchar, GM.ychar, GM.zchar), character3.rotation);
+            Instantiate(character3, new Vector3(GM.xchar, GM.ychar, GM.zchar), character3.rotation);
         }
 
         if (GM.characterSelected == 4 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character4, new Vector3(GM.xchar, GM.ychar, GM.zchar), character4.rotation);
+            Instantiate(character4, new Vector3(GM.xchar, GM.ychar, GM.zchar), character4.rotation);
         }
 
         if (GM.characterSelected == 5 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character5, new Vector3(GM.xchar, GM.ychar, GM.zchar), character5.rotation);
+            Instantiate(character5, new Vector3(GM.xchar, GM.ychar, GM.zchar), character5.rotation);
         }
 
         if (GM.characterSelected == 6 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character6, new Vector3(GM.xchar, GM.ychar, GM.zchar), character6.rotation);
+            Instantiate(character6, new Vector3(GM.xchar, GM.ychar, GM.zchar), character6.rotation);
         }
 
         if (GM.characterSelected == 7 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character7, new Vector3(GM.xchar, GM.ychar, GM.zchar), character7.rotation);
+            Instantiate(character7, new Vector3(GM.xchar, GM.ychar, GM.zchar), character7.rotation);
         }
 
         if (GM.characterSelected == 8 && !GM.gameOver) {
-            Transform currentCharacter = Instantiate(character8, new Vector3(GM.xchar, GM.ychar, GM.zchar), character8.rotation);
+            Instantiate(character8, new Vector3(GM.xchar, GM.ychar, GM.zchar), character8.rotation);
         }
 
 
@@ -1008,28 +1008,24 @@ public class canvasManager : MonoBehaviour {
             // MANAGE CHARACTER SPAWN
             if (GM.characterSelected == 1) {
                 if (!GM.gameOver==true) {
-                Transform currentCharacter = 
                     Instantiate(character1, new Vector3(GM.xchar, GM.ychar, GM.zchar), character1.rotation);
                 }
             }
 
             if (GM.characterSelected == 2) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character2, new Vector3(GM.xchar, GM.ychar, GM.zchar), character2.rotation);
                 }
             }
 
             if (GM.characterSelected == 3) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character3, new Vector3(GM.xchar, GM.ychar, GM.zchar), character3.rotation);
                 }
             }
 
             if ((GM.characterSelected == 4)) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character4, new Vector3(GM.xchar, GM.ychar, GM.zchar), character4.rotation);
                 }
             }
@@ -1037,28 +1033,24 @@ public class canvasManager : MonoBehaviour {
 
             if (GM.characterSelected == 5) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character5, new Vector3(GM.xchar, GM.ychar, GM.zchar), character5.rotation);
             }
         }
 
             if (GM.characterSelected == 6) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character6, new Vector3(GM.xchar, GM.ychar, GM.zchar), character6.rotation);
             }
         }
 
             if (GM.characterSelected == 7) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character7, new Vector3(GM.xchar, GM.ychar, GM.zchar), character7.rotation);
             }
             }
 
             if (GM.characterSelected == 8) {
                 if (!GM.gameOver == true) {
-                Transform currentCharacter =
                     Instantiate(character8, new Vector3(GM.xchar, GM.ychar, GM.zchar), character8.rotation);
             }
         }
