@@ -339,11 +339,8 @@ public class camCharacterSelector : MonoBehaviour
                 charPriceCanvas.blocksRaycasts = true;
             }
         }    
-        var lerpMount  = Vector3.Lerp(transform.position, currentMount.position, speedFactor);
-        var rotateMount = Quaternion.Slerp(transform.rotation, currentMount.rotation, speedFactor);
-
-        transform.position = lerpMount;
-        transform.rotation = rotateMount;
+        transform.position = Vector3.Lerp(transform.position, currentMount.position, speedFactor);
+        transform.rotation = Quaternion.Slerp(transform.rotation, currentMount.rotation, speedFactor);
 
 
         // Zoom lens based on movement speed.

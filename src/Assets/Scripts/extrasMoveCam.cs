@@ -35,8 +35,7 @@ public class extrasMoveCam : MonoBehaviour{
     void Update(){
         transform.position=Vector3.Lerp(transform.position,currentMount.position,speedFactor);
         transform.rotation=Quaternion.Slerp(transform.rotation,currentMount.rotation,speedFactor);
-        float newFOV=60 + (Vector3.Magnitude(transform.position-lastPosition)*zoomFactor);
-        cameraComp.fieldOfView=newFOV;
+        cameraComp.fieldOfView=60 + (Vector3.Magnitude(transform.position-lastPosition)*zoomFactor);
         lastPosition=transform.position;
     }
 
