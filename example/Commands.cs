@@ -7,6 +7,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using VacuumShaders.CurvedWorld;
 
 public static class Commands
 {
@@ -131,7 +132,7 @@ public static class Commands
         if (UnityEngine.Object.FindObjectOfType<GM>() != null)
             lines.Add("GM: " + string.Join(" ", typeof(GM).GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Where(f => f.FieldType == typeof(bool) && (bool)f.GetValue(null)).Select(f => f.Name))
-                + "  bend " + VacuumShaders.CurvedWorld.CurvedWorld_Controller.get._V_CW_Bend_X + ", " + VacuumShaders.CurvedWorld.CurvedWorld_Controller.get._V_CW_Bend_Y
+                + "  bend " + CurvedWorld_Controller.get._V_CW_Bend_X + ", " + CurvedWorld_Controller.get._V_CW_Bend_Y
                 + "  tutorial arrows " + string.Join(" ", new[] { "up", "down", "left", "right" }.Where(UnityEngine.Object.FindObjectOfType<arrowScript>().GetComponent<Animator>().GetBool))
                 + "  passedTutorial " + PlayerPrefs.GetInt("passedTutorial"));
         var extras = UnityEngine.Object.FindObjectOfType<extrasMoveCam>();

@@ -1,4 +1,5 @@
 using System.Linq;
+using AppAdvisory.SharingSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using VacuumShaders.CurvedWorld;
@@ -200,8 +201,8 @@ public class RunTests : Game
         Assert.Equal("NEW HIGHSCORE!", Part<Text>("congratsText").text);
         Assert.Equal(GM.score, PlayerPrefs.GetFloat("HighscoreKey"));
         Assert.Equal(GM.score.ToString("F1"), Part<Text>("gameoverscoreText").text);
-        Assert.True(AppAdvisory.SharingSystem.VSSHARE.screenshotTaken);
-        Assert.True(AppAdvisory.SharingSystem.VSSHARE.shareButtonShown);
+        Assert.True(VSSHARE.screenshotTaken);
+        Assert.True(VSSHARE.shareButtonShown);
     }
 
     [Fact]
@@ -264,7 +265,7 @@ public class RunTests : Game
         Assert.Equal(50 + GM.gemsSession, Gems);
         Assert.True(GM.immunity);
         Assert.Equal(1, GM.thirst, 2);
-        Assert.False(Runner.GetComponentInChildren<SkinnedMeshRenderer>() == null);
+        Assert.NotNull(Runner.GetComponentInChildren<SkinnedMeshRenderer>());
         Assert.False(Runner.skinMeshes.Cast<SkinnedMeshRenderer>().Single().enabled);
         Do("wait 2");
         Assert.True(Runner.transform.position.z > z + 10);
@@ -274,7 +275,7 @@ public class RunTests : Game
         GM.thirst = 0.05f;
         Do("wait 0.6");
         Assert.True(GM.gameOver);
-        Assert.True(AppAdvisory.SharingSystem.VSSHARE.screenshotTaken);
+        Assert.True(VSSHARE.screenshotTaken);
     }
 
     [Fact]
