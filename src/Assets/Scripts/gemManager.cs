@@ -8,14 +8,14 @@ public class gemManager : MonoBehaviour
     public bool gameOverElement;
     public bool always;
     
-    private Vector3 magnitude;
+    private Vector3 offset;
 
     void Update()
     {
         if(GM.magnetPowerActivated==true)
         {
-            magnitude=(transform.position-new Vector3(GM.xchar,GM.ychar,GM.zchar));
-            if(magnitude.sqrMagnitude<10)
+            offset=(transform.position-new Vector3(GM.xchar,GM.ychar,GM.zchar));
+            if(offset.sqrMagnitude<10)
                 transform.position=Vector3.MoveTowards(transform.position,new Vector3(GM.xchar, GM.ychar+0.5f, GM.zchar+0.3f),Time.deltaTime * 20); 
         }
             
