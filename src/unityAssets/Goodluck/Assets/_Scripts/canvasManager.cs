@@ -509,11 +509,6 @@ public class canvasManager : MonoBehaviour {
                 tempgameoverCanvas.alpha = 0;
                 tempgameoverCanvas.interactable = false;
                 tempgameoverCanvas.blocksRaycasts = false;
-
-                if (!screenshotTaken) {
-                    VSSHARE.DOTakeScreenShot();
-                    screenshotTaken = true;
-                }
             }
 
         }
